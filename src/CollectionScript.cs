@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CollectionScript : MonoBehaviour
+{
+    public GameObject[] interactiveItems;
+}
