@@ -18,7 +18,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static void Destroy(GameObject obj) => Engine.destroy.Add(obj);
         public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
-        public static T FindObjectOfType<T>() where T : Component => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Component => Engine.Live<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -315,7 +315,7 @@ namespace UnityEngine
             }
         }
 
-        private static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
+        internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
 
         private static void Send(MonoBehaviour b, string message, params object[] args)
         {
