@@ -70,8 +70,7 @@ public class GeneralScript : MonoBehaviour
     public void Update()
     {
         // isFading makes each select request start exactly one coroutine; start or end picks the
-        // direction. Only the latest request before this Update runs, since obj and the flags are
-        // overwritten.
+        // direction.
         if (isFading)
         {
             if(start)
@@ -111,6 +110,8 @@ public class GeneralScript : MonoBehaviour
 
     public void startSelect(GameObject gameObject)
     {
+        // A request still pending from this frame starts first, so it is not overwritten.
+        Update();
         obj = gameObject;
 
         // Both colors keep the material's RGB; only alpha differs, selectGlowStrength versus zero.
