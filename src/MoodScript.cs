@@ -112,12 +112,12 @@ public class MoodScript : MonoBehaviour
     {
         GameObject gameManager = this.gameObject;
         PostProcessingScript postProcessing = gameManager.GetComponent<PostProcessingScript>();
-        int[] goodEffectCounts = obj.GetComponent<ItemScript>().badUse;
+        int[] badEffectCounts = obj.GetComponent<ItemScript>().badUse;
 
         // Same six-slot mapping as positiveChange, read from badUse.
         for(int i = 0; i < 6; i++)
 		{
-			for(int j = 0; j < goodEffectCounts[i]; j++)
+			for(int j = 0; j < badEffectCounts[i]; j++)
 			{
 				if(i == 0)
 				{
