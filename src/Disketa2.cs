@@ -10,7 +10,7 @@ public class Disketa2 : MonoBehaviour
         if (pokreni2)
         {
             // Moves along world X each frame once started, at speed units per second.
-            transform.position += new Vector3(speed * Time.deltaTime, 00, 0);
+            transform.position += new Vector3(speed * Time.deltaTime, 0, 0);
         }
     }
 
